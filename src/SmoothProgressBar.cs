@@ -1,0 +1,36 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace SmoothProgressBar
+{
+    /// <summary>
+    /// A progress bar that fills its width in proportion to Value between Minimum and Maximum,
+    /// in its ForeColor.
+    /// </summary>
+    public class SmoothProgressBar : Control
+    {
+        private int value;
+
+        public int Minimum { get; set; }
+
+        public int Maximum { get; set; } = 100;
+
+        public int Value
+        {
+            get { return value; }
+            set
+            {
+                this.value = value;
+                Invalidate();
+            }
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            if (Maximum > Minimum)
+            {
+                e.Graphics.FillRectangle(new SolidBrush(ForeColor), 0, 0, Width * (value - Minimum) / (Maximum - Minimum), Height);
+            }
+        }
+    }
+}
