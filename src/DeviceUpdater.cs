@@ -99,8 +99,17 @@ namespace DeviceUpdater
             return m_nStatus;
         }
 
+        /// <summary>
+        /// While the download runs, hands its percent done, as a fraction, to the form that started
+        /// the update.
+        /// </summary>
         public void MonitorProgress()
         {
+            while (m_nStatus == STATUS_BOOTLOADER_SUCCESS || m_nStatus == STATUS_BOOTLOADER_FAILED)
+            {
+                DeviceUpdaterForm.stateHandler.DoProgress(UpdateProgress() / 100.0f);
+                Thread.Sleep(100);
+            }
         }
 
         public int UpdateProgress()
