@@ -80,15 +80,19 @@ char *GetAudioPID(void) { return setting("DEVICEDLL_PID"); }
 /* Sends the firmware file to the device line by line; fails on a missing or empty file. */
 int DownloadAudioFW(void)
 {
-	int count, i;
+	const char *path = getenv("DEVICEDLL_FIRMWARE");
+	FILE *f = path ? fopen(path, "r") : NULL;
+	char line[1024];
+	int count, i = 0;
+
 	free(firmware_line(0, &count));
 	progress = 0;
-	for (i = 0; i < count; i++) {
-		char *line = firmware_line(i, &count);
-		free(line);
+	while (f && fgets(line, sizeof(line), f) && i < count) {
 		usleep(50000);
-		progress = (i + 1) * 100 / count;
+		progress = ++i * 100 / count;
 	}
+	if (f)
+		fclose(f);
 	return count > 0;
 }
 
