@@ -3,7 +3,8 @@
  * can't be had here. It holds the device's 64 KiB flash in memory and answers the vendor control
  * requests that BL_FSWinUsb sends: 0x82 erases Value..Index to 0xFF, 0x81 writes the Length bytes at
  * Value, 0x87 compares them with the flash, 0x84 leaves the loader; the IN request 0x8F answers the
- * status byte, 0xFF after a compare that found a difference, else 0.
+ * status byte, 0xFF after a compare that found a difference, else 0. Like a flaky link, the next
+ * iFailures transfers of request bFailingRequest fail.
  */
 using System;
 
@@ -34,6 +35,8 @@ namespace FslWinusb
         }
 
         public static byte[] flash = NewFlash();
+        public static byte bFailingRequest;
+        public static int iFailures;
         private static bool fOpen;
         private static byte bStatus;
 
@@ -80,6 +83,11 @@ namespace FslWinusb
         {
             if (!fOpen)
                 return false;
+            if (setupPacket.Request == bFailingRequest && iFailures > 0)
+            {
+                iFailures--;
+                return false;
+            }
 
             if (setupPacket.RequestType == 0xC0 && setupPacket.Request == 0x8F)
             {

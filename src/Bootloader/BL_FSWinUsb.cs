@@ -280,7 +280,7 @@ namespace DeviceUpdater.Bootloader
                         if (true == WinUSB_ControlOut(COMMAND_DELETE, L, H, 0, null_data))
                         {
                             // Check if the device is busy
-                            for (; i < MAX_TRIES && !fSuccess; i++)
+                            for (i = 0; i < MAX_TRIES && !fSuccess; i++)
                             {
                                 null_data[0] = 0;
                                 fStatus = WinUSB_ControlIn(COMMAND_STATUS, 0, 0, 1, null_data);
@@ -292,11 +292,16 @@ namespace DeviceUpdater.Bootloader
                             }
                         }
                     }
+                    // A page that is still not erased stops the erase.
+                    if (!fSuccess)
+                    {
+                        break;
+                    }
                 }
             }
 
-            // Set status
-            if (uAddressPage >= 64000)
+            // Set status: only a loop that ran past the last page erased every page.
+            if (uAddressPage > m_uAddressEnd)
             {
                 CLogger.getInstance().writeLog("EraseFlash: Erase finished", 1);
 
@@ -518,8 +523,8 @@ namespace DeviceUpdater.Bootloader
                     fStatus = false;
                     while (iTries < 3)
                     {
-                        // With a short packet, status is set true ahead of time, so a failed send
-                        // on it is not counted as a failure.
+                        // With a short packet, status is set true ahead of time; a failed send
+                        // still clears it.
                         if (uBytes < 8)
                         {
                             fStatus = true;
@@ -556,17 +561,16 @@ namespace DeviceUpdater.Bootloader
                         else
                         {
                             iTries++;
+                            fStatus = false;
                             System.Threading.Thread.Sleep(10);
                         }
 
-                        // After one pass iTries is 0 or 1, so the loop always exits on its first
-                        // pass and a failed send is not retried.
-                        if (iTries < 2)
+                        // A sent packet ends the loop; a failed send is tried again, three times
+                        // in all.
+                        if (fStatus)
                         {
                             break;
                         }
-                        fStatus = false;
-                        break;
                     }
                     if (false == fStatus)
                     {

@@ -53,6 +53,25 @@ namespace DeviceUpdater.Tests
             });
         }
 
+        [Theory]
+        [InlineData(0x82, 3, false)]
+        [InlineData(0x81, 1, true)]
+        [InlineData(0x87, 3, false)]
+        public void FailedTransfersAreTriedAgainAndFailTheUpdateWhenTheyLast(byte request, int failures, bool finishes)
+        {
+            Connect("mouse", "1234", "1.0", "S1075000DEADBEEF00", "S10750040102030400");
+            FslWinusb.FslWinusb.bFailingRequest = request;
+            FslWinusb.FslWinusb.iFailures = failures;
+            Ui.Run(() =>
+            {
+                frmDeviceUpdater update = ShowUpdateScreen();
+                PressUpdate(update);
+
+                Ui.WaitFor(() => Ui.Open<frmDeviceUpdaterFinish>() != null || Ui.Find<Button>(update, "ButtonUpdate").Enabled);
+                Assert.Equal(finishes, Common.updateInfo.IsUpdateFinished());
+            });
+        }
+
         [Fact]
         public void AudioUpdateReportsProgressAndFinishes()
         {
