@@ -2,7 +2,7 @@
  * Picks the interface language from a Language value under the product's FirmwareUpdater registry
  * key and turns it into a culture and a font name for the rest of the program. Callers reach the
  * single instance through getInstance, call retrieveRegistry with the product name, then read
- * getCulture and getLocaleFont, both of which return null before that call. The language name is
+ * getCulture, English before that call, and getLocaleFont, null before it. The language name is
  * matched against a fixed table that supplies the culture name and font.
  */
 using System;
@@ -98,11 +98,11 @@ namespace DeviceUpdater
 			return instance;
 		}
 
-		static CultureInfo m_Culture = null;
+		static CultureInfo m_Culture = CultureInfo.InvariantCulture;
         System.Resources.ResourceManager resourceManager = null;
 		public void retrieveRegistry(string productName)
 		{
-			RegistryKey prodKey;
+			RegistryKey prodKey = null;
 			string productPath = null;
 			// Both paths are reset on every call because the try block appends to them; without
 			// this a second call would build a doubled path.
@@ -113,12 +113,16 @@ namespace DeviceUpdater
 			{
 				registryKey_32 = registryKey_32 + productName + "\\FirmwareUpdater";
 				prodKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(registryKey_32);
-				string[] valueNames = prodKey.GetValueNames();
-				// The first key may exist yet hold no values, in which case the WOW6432Node copy
-				// is read instead; if a key is missing, OpenSubKey yields null, the next call
-				// throws, and the catch falls back to English.
+				string[] valueNames = (prodKey == null) ? new string[0] : prodKey.GetValueNames();
+				// The first key may be missing or exist yet hold no values, in which case the
+				// WOW6432Node copy is read instead; if that key is missing too, OpenSubKey yields
+				// null, the next call throws, and the catch falls back to English.
 				if (valueNames.Length == 0)
 				{
+					if (prodKey != null)
+					{
+						prodKey.Close();
+					}
 					registryKey_64 = registryKey_64 + productName + "\\FirmwareUpdater";
 					prodKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(registryKey_64);
 					valueNames = prodKey.GetValueNames();
@@ -136,6 +140,10 @@ namespace DeviceUpdater
 			}
 			catch (Exception)
 			{
+				if (prodKey != null)
+				{
+					prodKey.Close();
+				}
 				productPath = LANGUAGE_DEFAULT;
 			}
 

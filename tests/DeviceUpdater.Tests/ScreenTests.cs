@@ -24,22 +24,26 @@ namespace DeviceUpdater.Tests
             });
         }
 
-        [Fact]
-        public void RegistryLanguageGivesTheCulture()
+        [Theory]
+        [InlineData(@"SOFTWARE\Ixtelin", "French", "fr-FR")]
+        [InlineData(@"SOFTWARE\Wow6432Node\Ixtelin", "French", "fr-FR")]
+        [InlineData(@"SOFTWARE\Ixtelin", "Japanese", "")]
+        public void RegistryLanguageGivesTheCulture(string company, string language, string culture)
         {
-            const string key = @"SOFTWARE\Ixtelin\Banshee\FirmwareUpdater";
             Ui.Run(() =>
             {
-                using (RegistryKey language = Registry.LocalMachine.CreateSubKey(key))
-                    language.SetValue("Language", "French");
+                // As at the program's start, before any language was read.
+                typeof(CLocalization).TypeInitializer.Invoke(null, null);
+                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(company + @"\Banshee\FirmwareUpdater"))
+                    key.SetValue("Language", language);
                 try
                 {
                     new frmDeviceUpdaterStep1("Banshee");
-                    Assert.Equal("fr-FR", Thread.CurrentThread.CurrentUICulture.Name);
+                    Assert.Equal(culture, Thread.CurrentThread.CurrentUICulture.Name);
                 }
                 finally
                 {
-                    Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Ixtelin");
+                    Registry.LocalMachine.DeleteSubKeyTree(company);
                 }
                 new frmDeviceUpdaterStep1("Banshee");
                 Assert.Equal("", Thread.CurrentThread.CurrentUICulture.Name);
