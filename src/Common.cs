@@ -132,8 +132,17 @@ namespace DeviceUpdater
 				Process[] processes = System.Diagnostics.Process.GetProcessesByName("IxtelinTray");
 				foreach (Process p in processes)
 				{
-					//Kill Tray
-					p.Kill();
+					//Kill Tray; one that has exited on its own meanwhile is let be
+					try
+					{
+						p.Kill();
+					}
+					catch (InvalidOperationException)
+					{
+					}
+					catch (System.ComponentModel.Win32Exception)
+					{
+					}
 				}
 			}
 		}

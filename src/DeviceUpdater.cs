@@ -83,9 +83,12 @@ namespace DeviceUpdater
 
         public int OnUpdateButton()
         {
-            // EnterBootloader's result is stored but not checked; Download runs whatever it
-            // returned, and its status overwrites this one.
+            // A device that does not enter its bootloader gets no download.
             m_nStatus = audioDevice.EnterBootloader() ? STATUS_BOOTLOADER_SUCCESS : STATUS_BOOTLOADER_FAILED;
+            if (m_nStatus == STATUS_BOOTLOADER_FAILED)
+            {
+                return m_nStatus;
+            }
 
             // The monitor thread is started before Download so it runs alongside the blocking
             // download; the thread is not joined.
@@ -94,8 +97,7 @@ namespace DeviceUpdater
 
             m_nStatus = audioDevice.Download() ? STATUS_UPDATE_SUCCESS : STATUS_UPDATE_FAILED;
 
-            // Only STATUS_UPDATE_SUCCESS or STATUS_UPDATE_FAILED can come back from here, since
-            // the download status always replaces the loader status.
+            // After the loader, the download status replaces the loader status.
             return m_nStatus;
         }
 
