@@ -41,9 +41,11 @@ namespace DeviceUpdater
             {
                 try
                 {
-                    // The byte array is pinned only inside this block; both font registrations
-                    // copy the data before it is unpinned.
-                    fixed (byte* fontData = Properties.Resources.EUROSTI)
+                    // GDI+ reads the font bytes for as long as pfc lives, so they are copied to
+                    // memory that the garbage collector neither moves nor frees, and kept.
+                    byte[] fontBytes = Properties.Resources.EUROSTI;
+                    IntPtr fontData = Marshal.AllocCoTaskMem(fontBytes.Length);
+                    Marshal.Copy(fontBytes, 0, fontData, fontBytes.Length);
                     {
                         uint dummy = 0;
 
@@ -81,6 +83,8 @@ namespace DeviceUpdater
                 labelHeader.Text = productName + labelHeader.Text;
                 this.Text = labelHeader.Text;
 
+                g.Dispose();
+                bmpNewSize.Dispose();
             }
         }
 
@@ -96,6 +100,9 @@ namespace DeviceUpdater
             pen.Width = 3.0F;
 
             Graphics g = System.Drawing.Graphics.FromHwnd(this.Handle);  
+
+            pen.Dispose();
+            g.Dispose();
         }
         
         private void ButtonClose_Click(object sender, EventArgs e)

@@ -38,9 +38,12 @@ namespace DeviceUpdater
             {
                 try
                 {
-                    // The font bytes are pinned while they are handed to GDI+ and GDI. Any failure
-                    // is swallowed, which leaves pfc empty.
-                    fixed (byte* fontPtr = global::DeviceUpdater.Properties.Resources.EUROSTI)
+                    // GDI+ reads the font bytes for as long as pfc lives, so they are copied to
+                    // memory that the garbage collector neither moves nor frees, and kept. Any
+                    // failure is swallowed, which leaves pfc empty.
+                    byte[] fontData = global::DeviceUpdater.Properties.Resources.EUROSTI;
+                    IntPtr fontPtr = Marshal.AllocCoTaskMem(fontData.Length);
+                    Marshal.Copy(fontData, 0, fontPtr, fontData.Length);
                     {
                         uint dummy = 0;
                         pfc.AddMemoryFont((IntPtr)fontPtr, global::DeviceUpdater.Properties.Resources.EUROSTI.Length);
@@ -81,12 +84,15 @@ namespace DeviceUpdater
                 // the window title.
                 labelHeader.Text = productName + labelHeader.Text;
                 this.Text = labelHeader.Text;
+
+                grfx.Dispose();
+                startupImage.Dispose();
             }
         }
 
         System.Drawing.Point lastPoint;
         /// <summary>
-        /// Builds a pen and Graphics but draws nothing with them.
+        /// Builds a pen and Graphics but draws nothing with them, and frees them.
         /// </summary>
         private void frmStep1_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
         {
@@ -96,6 +102,9 @@ namespace DeviceUpdater
 
             System.Drawing.Graphics formGraphics;
             formGraphics = Graphics.FromHwnd(this.Handle);
+
+            mypen.Dispose();
+            formGraphics.Dispose();
         }
         private void frmStep1_MouseDown(object sender, MouseEventArgs e)
         {

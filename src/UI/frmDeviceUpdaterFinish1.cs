@@ -43,9 +43,11 @@ namespace DeviceUpdater.UI
             {
                 unsafe
                 {
-                    // fixed pins the resource bytes, so the pointer stays valid for both font
-                    // registrations.
-                    fixed (byte* fontData = Properties.Resources.EUROSTI)
+                    // GDI+ reads the font bytes for as long as pfc lives, so they are copied to
+                    // memory that the garbage collector neither moves nor frees, and kept.
+                    byte[] fontBytes = Properties.Resources.EUROSTI;
+                    IntPtr fontData = Marshal.AllocCoTaskMem(fontBytes.Length);
+                    Marshal.Copy(fontBytes, 0, fontData, fontBytes.Length);
                     {
                         uint dummy = new uint();
                         pfc.AddMemoryFont((IntPtr)fontData, Resources.EUROSTI.Length);
@@ -70,6 +72,9 @@ namespace DeviceUpdater.UI
             // The Region clips the window to the region built from the bitmap, with pure red
             // passed as the colour argument.
             this.Region = BitmapToRegion.getRegionFast(tmp, Color.FromArgb(255, 0, 0), 100);
+
+            g.Dispose();
+            tmp.Dispose();
 
         }
         private void ButtonClose_Click(object sender, EventArgs e)
