@@ -49,10 +49,10 @@ namespace DeviceUpdater
                     {
                         uint dummy = 0;
 
-                        pfc.AddMemoryFont((System.IntPtr)fontData, Properties.Resources.EUROSTI.Length);
+                        pfc.AddMemoryFont(fontData, fontBytes.Length);
                         // Also registers the font with GDI so controls drawing the family can
                         // render it; the returned handle is not kept.
-                        AddFontMemResourceEx((System.IntPtr)fontData, (uint)Properties.Resources.EUROSTI.Length, IntPtr.Zero, ref dummy);
+                        AddFontMemResourceEx(fontData, (uint)fontBytes.Length, IntPtr.Zero, ref dummy);
                     }
                 }
                 catch { }

@@ -46,10 +46,10 @@ namespace DeviceUpdater
                     Marshal.Copy(fontData, 0, fontPtr, fontData.Length);
                     {
                         uint dummy = 0;
-                        pfc.AddMemoryFont((IntPtr)fontPtr, global::DeviceUpdater.Properties.Resources.EUROSTI.Length);
+                        pfc.AddMemoryFont(fontPtr, fontData.Length);
                         // Also registers the font with GDI for this process, so text drawn through
                         // GDI can use it.
-                        AddFontMemResourceEx((IntPtr)fontPtr, (uint)global::DeviceUpdater.Properties.Resources.EUROSTI.Length, IntPtr.Zero, ref dummy);
+                        AddFontMemResourceEx(fontPtr, (uint)fontData.Length, IntPtr.Zero, ref dummy);
                     }
                 }
                 catch

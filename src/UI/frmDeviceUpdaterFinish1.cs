@@ -50,8 +50,8 @@ namespace DeviceUpdater.UI
                     Marshal.Copy(fontBytes, 0, fontData, fontBytes.Length);
                     {
                         uint dummy = new uint();
-                        pfc.AddMemoryFont((IntPtr)fontData, Resources.EUROSTI.Length);
-                        AddFontMemResourceEx((IntPtr)fontData,(uint)Resources.EUROSTI.Length,IntPtr.Zero,ref dummy);
+                        pfc.AddMemoryFont(fontData, fontBytes.Length);
+                        AddFontMemResourceEx(fontData,(uint)fontBytes.Length,IntPtr.Zero,ref dummy);
                     }
                 }
             }
