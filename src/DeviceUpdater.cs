@@ -107,7 +107,7 @@ namespace DeviceUpdater
         /// </summary>
         public void MonitorProgress()
         {
-            while (m_nStatus == STATUS_BOOTLOADER_SUCCESS || m_nStatus == STATUS_BOOTLOADER_FAILED)
+            while (m_nStatus == STATUS_BOOTLOADER_SUCCESS)
             {
                 DeviceUpdaterForm.stateHandler.DoProgress(UpdateProgress() / 100.0f);
                 Thread.Sleep(100);
