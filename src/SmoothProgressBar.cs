@@ -29,7 +29,10 @@ namespace SmoothProgressBar
         {
             if (Maximum > Minimum)
             {
-                e.Graphics.FillRectangle(new SolidBrush(ForeColor), 0, 0, Width * (value - Minimum) / (Maximum - Minimum), Height);
+                using (SolidBrush brush = new SolidBrush(ForeColor))
+                {
+                    e.Graphics.FillRectangle(brush, 0, 0, Width * (value - Minimum) / (Maximum - Minimum), Height);
+                }
             }
         }
     }
