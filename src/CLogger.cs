@@ -30,15 +30,10 @@ namespace DeviceUpdater
 
 		public void writeLog(string message, LOGGING_LEVEL level)
 		{
-			writeLog(message, (int)level);
-		}
-
-		public void writeLog(string message, int level)
-		{
 			// The update runs on its own thread beside the UI, so lines are written one at a time.
 			lock (this)
 			{
-				File.AppendAllText(logFile, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + (LOGGING_LEVEL)level + " " + message + Environment.NewLine);
+				File.AppendAllText(logFile, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + level + " " + message + Environment.NewLine);
 			}
 		}
 	}

@@ -147,7 +147,7 @@ namespace DeviceUpdater.Bootloader
             // milliseconds.
             uint uiPolicy = 3; // PIPE_TRANSFER_TIMEOUT
 
-            CLogger.getInstance().writeLog("openDevice: Stage0 starting...", 1);
+            CLogger.getInstance().writeLog("openDevice: Stage0 starting...", CLogger.LOGGING_LEVEL.UPDATE_INFO);
 
             bool retVal = false;
             uint uGuidDataA = 0xA54E04AD;
@@ -169,7 +169,7 @@ namespace DeviceUpdater.Bootloader
             retVal = FslWinusb.FslWinusb.usb_open_device(guid);
             if (true == retVal)
             {
-                CLogger.getInstance().writeLog("openDevice: Stage1 success", 1);
+                CLogger.getInstance().writeLog("openDevice: Stage1 success", CLogger.LOGGING_LEVEL.UPDATE_INFO);
 
                 // The QueryPipe results are not checked; only the timeout policy on pipe 0 decides
                 // success.
@@ -182,17 +182,17 @@ namespace DeviceUpdater.Bootloader
                 uint timeout_new = 1000;
                 if (FslWinusb.FslWinusb.usb_SetPipePolicy(sWinusb_ep0.PipeId, uiPolicy, sizeof(uint), out timeout_new) == true)
                 {
-                    CLogger.getInstance().writeLog("openDevice: Stage2 success", 1);
+                    CLogger.getInstance().writeLog("openDevice: Stage2 success", CLogger.LOGGING_LEVEL.UPDATE_INFO);
                     return true;
                 }
                 else
                 {
-                    CLogger.getInstance().writeLog("openDevice: Stage2 failed!", 2);
+                    CLogger.getInstance().writeLog("openDevice: Stage2 failed!", CLogger.LOGGING_LEVEL.UPDATE_ERROR);
                 }
             }
             else
             {
-                CLogger.getInstance().writeLog("openDevice: usb_open_device failed!", 2);
+                CLogger.getInstance().writeLog("openDevice: usb_open_device failed!", CLogger.LOGGING_LEVEL.UPDATE_ERROR);
             }
             return false;
         }
@@ -240,14 +240,14 @@ namespace DeviceUpdater.Bootloader
             // Progress is a 0..1 fraction of the address span; a begin address of 0 gives a step
             // of 1/64000.
             float p = 1.0f / (float)(m_uAddressEnd - m_uAddressBegin);
-            CLogger.getInstance().writeLog("EraseFlash: Erase flash starting...", 1);
+            CLogger.getInstance().writeLog("EraseFlash: Erase flash starting...", CLogger.LOGGING_LEVEL.UPDATE_INFO);
 
             // Uses a 16-bit counter stepping by 512. The loop stops after the page at 64000
             // because the next value is still below 65536.
             for (uAddressPage = (ushort)m_uAddressBegin; uAddressPage <= (ushort)m_uAddressEnd; uAddressPage += PAGE_SIZE)
             {
                 float value = (float)(uAddressPage - m_uAddressBegin) * p;
-                CLogger.getInstance().writeLog("EraseFlash: Erasing flash...", 1);
+                CLogger.getInstance().writeLog("EraseFlash: Erasing flash...", CLogger.LOGGING_LEVEL.UPDATE_INFO);
                 stateHandler.DoProgress(value);
 
                 ushort L = uAddressPage;
@@ -303,12 +303,12 @@ namespace DeviceUpdater.Bootloader
             // Set status: only a loop that ran past the last page erased every page.
             if (uAddressPage > m_uAddressEnd)
             {
-                CLogger.getInstance().writeLog("EraseFlash: Erase finished", 1);
+                CLogger.getInstance().writeLog("EraseFlash: Erase finished", CLogger.LOGGING_LEVEL.UPDATE_INFO);
 
             }
             else
             {
-                CLogger.getInstance().writeLog("EraseFlash: Erase failed!", 2);
+                CLogger.getInstance().writeLog("EraseFlash: Erase failed!", CLogger.LOGGING_LEVEL.UPDATE_ERROR);
                 return false;
             }
 
@@ -584,7 +584,7 @@ namespace DeviceUpdater.Bootloader
             {
                 if (COMMAND_VERIFY == bCommand)
                 {
-                    CLogger.getInstance().writeLog("ProgramFirmware: Verification completed", 1);
+                    CLogger.getInstance().writeLog("ProgramFirmware: Verification completed", CLogger.LOGGING_LEVEL.UPDATE_INFO);
                     // After a good verify, the device is told to leave the loader, given a second
                     // to re-enumerate, and the handle is freed.
                     fStatus = WinUSB_ControlOut(COMMAND_EXITTOBL, 0, 0, 1, uStatus);
@@ -593,7 +593,7 @@ namespace DeviceUpdater.Bootloader
                 }
                 else
                 {
-                    CLogger.getInstance().writeLog("ProgramFirmware: Download completed", 1);
+                    CLogger.getInstance().writeLog("ProgramFirmware: Download completed", CLogger.LOGGING_LEVEL.UPDATE_INFO);
                 }
                 return true;
             }
