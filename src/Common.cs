@@ -177,8 +177,7 @@ namespace DeviceUpdater
 			// newPercent is a fraction that is scaled to 0..100 and truncated, then clamped to the
 			// bar's range: 0.456 gives 45, 1.2 gives 100, and -0.1 gives 0.
 			float percentage = newPercent * 100;
-			int newValue = ((int)percentage > rProgressBar.Maximum) ? rProgressBar.Maximum : (((int)percentage < rProgressBar.Minimum) ? rProgressBar.Minimum : (int)percentage);
-			rProgressBar.Value = newValue;
+			rProgressBar.Value = ((int)percentage > rProgressBar.Maximum) ? rProgressBar.Maximum : (((int)percentage < rProgressBar.Minimum) ? rProgressBar.Minimum : (int)percentage);
 		}
 
 		public static bool fExiting = false;

@@ -140,7 +140,7 @@ namespace DeviceUpdater
 				// Errors from Next or a handler are logged and swallowed; one thrown during the
 				// nested EVENT_STATE_CHANGE is caught in that inner call, so the original event
 				// still reaches the handlers.
-				CLogger.getInstance().writeLog(exp.Message.ToString(), CLogger.LOGGING_LEVEL.UPDATE_ERROR);
+				CLogger.getInstance().writeLog(exp.Message, CLogger.LOGGING_LEVEL.UPDATE_ERROR);
 			}			
 		}
 

@@ -66,9 +66,6 @@ namespace DeviceUpdater
                 Size newsize = BitmapToRegion.GetNewSize((int)(g.DpiX));
                 Bitmap bmpNewSize = new Bitmap(BackgroundImage, newsize);
 
-                Rectangle res = Screen.PrimaryScreen.Bounds;
-                Size size = new Size(res.Width, Screen.PrimaryScreen.Bounds.Height);
-
                 this.FormBorderStyle = FormBorderStyle.None;
 
                 this.Width = bmpNewSize.Width;

@@ -24,8 +24,6 @@ namespace DeviceUpdater
 
         public frmDeviceUpdaterStep1(string productName)
         {
-            Image PRODUCT_IMAGE_BACKUP = PRODUCT_IMAGE;
-
             // Culture is set before InitializeComponent, so localized resources load in the chosen
             // language.
             CLocalization.getInstance().retrieveRegistry("Banshee");
@@ -59,11 +57,8 @@ namespace DeviceUpdater
 
             {
                 Graphics grfx = Graphics.FromHwnd(this.Handle);
-                Rectangle resolution = Screen.PrimaryScreen.Bounds;
-                Size effectiveResolution = new Size(resolution.Width, Screen.PrimaryScreen.Bounds.Height);
-                // The screen-size value above is replaced by a size derived from the DPI, so only
-                // DPI picks the window size.
-                effectiveResolution = CustomShapedFormRegion.BitmapToRegion.GetNewSize((int)grfx.DpiX);
+                // Only the DPI picks the window size, not the screen's.
+                Size effectiveResolution = CustomShapedFormRegion.BitmapToRegion.GetNewSize((int)grfx.DpiX);
 
                 // Dpi scaling effects embedded resource image too
                 Bitmap startupImage = new Bitmap(BackgroundImage, effectiveResolution);
@@ -76,9 +71,7 @@ namespace DeviceUpdater
                 // the custom window outline.
                 this.Region = CustomShapedFormRegion.BitmapToRegion.getRegionFast(startupImage, Color.FromArgb(255, 0, 0), 100);
 
-                // Copied before InitializeComponent and restored here, so the panel shows the
-                // product image the field held.
-                panel1.BackgroundImage = PRODUCT_IMAGE_BACKUP;
+                panel1.BackgroundImage = PRODUCT_IMAGE;
 
                 // The product name goes in front of the localized header text, which also becomes
                 // the window title.

@@ -136,9 +136,7 @@ namespace DeviceUpdater.Bootloader
 
         private bool fnWinusb_QueryPipe(byte bAltInterfaceNum, byte uIndex, ref FslWinusb.FslWinusb.WINUSB_PIPE_INFORMATION pipeInfo)
         {
-            bool bRetVal;
-            bRetVal = FslWinusb.FslWinusb.usb_QueryPipe(bAltInterfaceNum, uIndex, ref pipeInfo);
-            return bRetVal;
+            return FslWinusb.FslWinusb.usb_QueryPipe(bAltInterfaceNum, uIndex, ref pipeInfo);
         }
 
         public bool openDevice()
@@ -239,14 +237,14 @@ namespace DeviceUpdater.Bootloader
 
             // Progress is a 0..1 fraction of the address span; a begin address of 0 gives a step
             // of 1/64000.
-            float p = 1.0f / (float)(m_uAddressEnd - m_uAddressBegin);
+            float p = 1.0f / (m_uAddressEnd - m_uAddressBegin);
             CLogger.getInstance().writeLog("EraseFlash: Erase flash starting...", CLogger.LOGGING_LEVEL.UPDATE_INFO);
 
             // Uses a 16-bit counter stepping by 512. The loop stops after the page at 64000
             // because the next value is still below 65536.
             for (uAddressPage = (ushort)m_uAddressBegin; uAddressPage <= (ushort)m_uAddressEnd; uAddressPage += PAGE_SIZE)
             {
-                float value = (float)(uAddressPage - m_uAddressBegin) * p;
+                float value = (uAddressPage - m_uAddressBegin) * p;
                 CLogger.getInstance().writeLog("EraseFlash: Erasing flash...", CLogger.LOGGING_LEVEL.UPDATE_INFO);
                 stateHandler.DoProgress(value);
 
@@ -347,11 +345,10 @@ namespace DeviceUpdater.Bootloader
             uint uValueL;
             uint uAddrH;
             uint uAddrL;
-            string psLine;
 
             // Progress uses the line count; zero lines have already returned false, so there is no
             // divide by zero.
-            p = 1.0f / (float)iLines;
+            p = 1.0f / iLines;
 
             // Reset on each call, but m_uAddressBegin is not reset, so it keeps the first S1
             // address seen since the object was built.
@@ -361,13 +358,11 @@ namespace DeviceUpdater.Bootloader
             {
                 stateHandler.DoProgress(i * p);
 
-                psLine = device.GetFWLine(i);
-                if (null == psLine)
+                string sLine = device.GetFWLine(i);
+                if (null == sLine)
                 {
                     return false;
                 }
-
-                string sLine = psLine;
 
                 // Process data only if line is valid
                 if ((sLine != "") && ("S1" == Mid(sLine, 0, 2)))
@@ -480,7 +475,7 @@ namespace DeviceUpdater.Bootloader
                 stateHandler.DoEvent(eEvent.EVENT_DOWNLOAD_DATA_START);
             }
 
-            float p = 1.0f / (float)(L_max - L_min);
+            float p = 1.0f / (L_max - L_min);
 
             // Works on a copy, so the formatted data is still there for the verify pass that
             // follows the write.

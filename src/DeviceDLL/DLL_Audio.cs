@@ -24,24 +24,20 @@ namespace DeviceUpdater.DeviceDLL
         
         public bool Download()
         {
-            bool result = DownloadAudioFW();
-            return result;
+            return DownloadAudioFW();
         }
 
         public bool GetDevice()
         {
-            bool result = GetAudioDevice();
-            return result;
+            return GetAudioDevice();
         }
         public double GetVersion()
         {
-            double result = GetAudioVersion();
-            return result;
+            return GetAudioVersion();
         }
         public double GetPatchVersion()
         {
-            double result = GetAudioPatchVersion();
-            return result;
+            return GetAudioPatchVersion();
         }
 
         public bool GetDeviceSerial()
@@ -53,20 +49,17 @@ namespace DeviceUpdater.DeviceDLL
 
         public string GetDeviceName()
         {
-            string result = GetAudioDeviceName();
-            return result;
+            return GetAudioDeviceName();
         }
 
         public string GetVID()
         {
-            string result = GetAudioVID();
-            return result;
+            return GetAudioVID();
         }
 
         public string GetPID()
         {
-            string result = GetAudioPID();
-            return result;
+            return GetAudioPID();
         }
 
         public uint GetFWNumLines()
@@ -86,8 +79,7 @@ namespace DeviceUpdater.DeviceDLL
         /// </summary>
         public int GetProgress()
         {
-            int result = GetDownloadProgress();
-            return result;
+            return GetDownloadProgress();
         }
     
         #region Load .dll functions

@@ -9,44 +9,37 @@ namespace DeviceUpdater.DeviceDLL
     {
         public bool EnterBootloader()
         {
-            bool result = MouseEnterBootloader();
-            return result;
+            return MouseEnterBootloader();
         }
 
         public double GetVersion()
         {
-            double result = GetMouseVersion();
-            return result;
+            return GetMouseVersion();
         }
 
         public bool GetDeviceSerial()
         {
-            bool result = GetMouseSerial();
-            return result;
+            return GetMouseSerial();
         }
 
         public bool GetDevice()
         {
-            bool result = GetMouseDevice();
-            return result;
+            return GetMouseDevice();
         }
 
         public string GetVID()
         {
-            string result = GetMouseVID();
-            return result;
+            return GetMouseVID();
         }
 
         public string GetPID()
         {
-            string result = GetMousePID();
-            return result;
+            return GetMousePID();
         }
 
         public uint GetFWNumLines()
         {
-            uint result = GetMouseFWNumLines();
-            return result;
+            return GetMouseFWNumLines();
         }
 
         public string GetFWLine(uint uLineNumber)

@@ -60,8 +60,6 @@ namespace DeviceUpdater.UI
             Graphics g = Graphics.FromHwnd(Handle);
             // The screen DPI chooses the size that the background bitmap is scaled to.
             Size newSize = BitmapToRegion.GetNewSize((int)g.DpiX);
-            Rectangle resolution = Screen.PrimaryScreen.Bounds;
-            Size TargetSize = new Size(resolution.Width, Screen.PrimaryScreen.Bounds.Height);
             Bitmap tmp = new Bitmap(BackgroundImage, newSize);
 
             this.FormBorderStyle = FormBorderStyle.None;
