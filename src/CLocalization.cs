@@ -103,7 +103,7 @@ namespace DeviceUpdater
 		public void retrieveRegistry(string productName)
 		{
 			RegistryKey prodKey = null;
-			string productPath = null;
+			string language = null;
 			// Both paths are reset on every call because the try block appends to them; without
 			// this a second call would build a doubled path.
 			registryKey_32 = "SOFTWARE\\Ixtelin\\";
@@ -132,7 +132,7 @@ namespace DeviceUpdater
 				{
 					if (valueNames[i] == registryName)
 					{
-						productPath = (string)prodKey.GetValue(valueNames[i]);
+						language = (string)prodKey.GetValue(valueNames[i]);
 						break;
 					}
 				}
@@ -144,13 +144,13 @@ namespace DeviceUpdater
 				{
 					prodKey.Close();
 				}
-				productPath = LANGUAGE_DEFAULT;
+				language = LANGUAGE_DEFAULT;
 			}
 
-			// If the key exists but has no Language value, productPath stays null, no table entry
+			// If the key exists but has no Language value, language stays null, no table entry
 			// matches, and the empty locale leaves the font null and the culture unchanged because
 			// setCulture fails.
-			structLocale newLocale = getLocaleInfo(productPath);
+			structLocale newLocale = getLocaleInfo(language);
 			m_currentLocale = newLocale;
 			setCulture(newLocale.Resource);
 		}

@@ -207,11 +207,11 @@ namespace DeviceUpdater
             // opens at the same screen spot.
             Hide();
 
-            frmDeviceUpdater frmStepX = new frmDeviceUpdater();
+            frmDeviceUpdater frmUpdate = new frmDeviceUpdater();
 
-            frmStepX.Left = this.Left;
-            frmStepX.Top = this.Top;
-            frmStepX.Show();
+            frmUpdate.Left = this.Left;
+            frmUpdate.Top = this.Top;
+            frmUpdate.Show();
         }
 
         private void frmDeviceUpdaterStep1_Load(object sender, EventArgs e)
