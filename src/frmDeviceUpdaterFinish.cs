@@ -37,26 +37,21 @@ namespace DeviceUpdater
 
             InitializeComponent();
 
-            unsafe
+            try
             {
-                try
-                {
-                    // GDI+ reads the font bytes for as long as pfc lives, so they are copied to
-                    // memory that the garbage collector neither moves nor frees, and kept.
-                    byte[] fontBytes = Properties.Resources.EUROSTI;
-                    IntPtr fontData = Marshal.AllocCoTaskMem(fontBytes.Length);
-                    Marshal.Copy(fontBytes, 0, fontData, fontBytes.Length);
-                    {
-                        uint dummy = 0;
+                // GDI+ reads the font bytes for as long as pfc lives, so they are copied to
+                // memory that the garbage collector neither moves nor frees, and kept.
+                byte[] fontBytes = Properties.Resources.EUROSTI;
+                IntPtr fontData = Marshal.AllocCoTaskMem(fontBytes.Length);
+                Marshal.Copy(fontBytes, 0, fontData, fontBytes.Length);
+                uint dummy = 0;
 
-                        pfc.AddMemoryFont(fontData, fontBytes.Length);
-                        // Also registers the font with GDI so controls drawing the family can
-                        // render it; the returned handle is not kept.
-                        AddFontMemResourceEx(fontData, (uint)fontBytes.Length, IntPtr.Zero, ref dummy);
-                    }
-                }
-                catch { }
+                pfc.AddMemoryFont(fontData, fontBytes.Length);
+                // Also registers the font with GDI so controls drawing the family can
+                // render it; the returned handle is not kept.
+                AddFontMemResourceEx(fontData, (uint)fontBytes.Length, IntPtr.Zero, ref dummy);
             }
+            catch { }
 
             {
                 Graphics g = Graphics.FromHwnd(Handle);

@@ -32,27 +32,22 @@ namespace DeviceUpdater
             this.InitializeComponent();
 
             // Init embedded resource font
-            unsafe
+            try
             {
-                try
-                {
-                    // GDI+ reads the font bytes for as long as pfc lives, so they are copied to
-                    // memory that the garbage collector neither moves nor frees, and kept. Any
-                    // failure is swallowed, which leaves pfc empty.
-                    byte[] fontData = global::DeviceUpdater.Properties.Resources.EUROSTI;
-                    IntPtr fontPtr = Marshal.AllocCoTaskMem(fontData.Length);
-                    Marshal.Copy(fontData, 0, fontPtr, fontData.Length);
-                    {
-                        uint dummy = 0;
-                        pfc.AddMemoryFont(fontPtr, fontData.Length);
-                        // Also registers the font with GDI for this process, so text drawn through
-                        // GDI can use it.
-                        AddFontMemResourceEx(fontPtr, (uint)fontData.Length, IntPtr.Zero, ref dummy);
-                    }
-                }
-                catch
-                {
-                }
+                // GDI+ reads the font bytes for as long as pfc lives, so they are copied to
+                // memory that the garbage collector neither moves nor frees, and kept. Any
+                // failure is swallowed, which leaves pfc empty.
+                byte[] fontData = global::DeviceUpdater.Properties.Resources.EUROSTI;
+                IntPtr fontPtr = Marshal.AllocCoTaskMem(fontData.Length);
+                Marshal.Copy(fontData, 0, fontPtr, fontData.Length);
+                uint dummy = 0;
+                pfc.AddMemoryFont(fontPtr, fontData.Length);
+                // Also registers the font with GDI for this process, so text drawn through
+                // GDI can use it.
+                AddFontMemResourceEx(fontPtr, (uint)fontData.Length, IntPtr.Zero, ref dummy);
+            }
+            catch
+            {
             }
 
             {

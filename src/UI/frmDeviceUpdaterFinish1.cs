@@ -41,19 +41,14 @@ namespace DeviceUpdater.UI
             InitializeComponent();
             try
             {
-                unsafe
-                {
-                    // GDI+ reads the font bytes for as long as pfc lives, so they are copied to
-                    // memory that the garbage collector neither moves nor frees, and kept.
-                    byte[] fontBytes = Properties.Resources.EUROSTI;
-                    IntPtr fontData = Marshal.AllocCoTaskMem(fontBytes.Length);
-                    Marshal.Copy(fontBytes, 0, fontData, fontBytes.Length);
-                    {
-                        uint dummy = new uint();
-                        pfc.AddMemoryFont(fontData, fontBytes.Length);
-                        AddFontMemResourceEx(fontData,(uint)fontBytes.Length,IntPtr.Zero,ref dummy);
-                    }
-                }
+                // GDI+ reads the font bytes for as long as pfc lives, so they are copied to
+                // memory that the garbage collector neither moves nor frees, and kept.
+                byte[] fontBytes = Properties.Resources.EUROSTI;
+                IntPtr fontData = Marshal.AllocCoTaskMem(fontBytes.Length);
+                Marshal.Copy(fontBytes, 0, fontData, fontBytes.Length);
+                uint dummy = new uint();
+                pfc.AddMemoryFont(fontData, fontBytes.Length);
+                AddFontMemResourceEx(fontData,(uint)fontBytes.Length,IntPtr.Zero,ref dummy);
             }
             catch { }
 
